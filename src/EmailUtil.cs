@@ -66,15 +66,15 @@ namespace ReminderForwarding
             }
             finally
             {
-                if (MAPIUtils != null)
+                if (MAPIUtils != null && System.Runtime.InteropServices.Marshal.IsComObject(MAPIUtils))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(MAPIUtils);
                 }
-                if (saveItem != null)
+                if (saveItem != null && System.Runtime.InteropServices.Marshal.IsComObject(saveItem))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(saveItem);
                 }
-                if (button != null)
+                if (button != null && System.Runtime.InteropServices.Marshal.IsComObject(button))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(button);
                 }
