@@ -145,6 +145,20 @@ namespace ReminderForwarding
 
                         if (!m_alertedAppointmentByTime.ContainsKey(alertMessage.EntryID))
                             m_alertedAppointmentByTime.Add(alertMessage.EntryID, DateTime.Now);
+
+                        // Opening or changing the fired item answers it, as its reminder does.
+                        if (appItem != null)
+                        {
+                            m_lastAppointmentFired = (Outlook.AppointmentItemClass)appItem;
+                            m_lastAppointmentFired.Open += new Outlook.ItemEvents_10_OpenEventHandler(Globals.ThisApplication.m_lastAppointmentFired_Open);
+                            m_lastAppointmentFired.PropertyChange += new Outlook.ItemEvents_10_PropertyChangeEventHandler(Globals.ThisApplication.m_lastAppointmentFired_PropertyChange);
+                        }
+                        if (taskItem != null)
+                        {
+                            m_lastTaskFired = (Outlook.TaskItemClass)taskItem;
+                            m_lastTaskFired.Open += new Outlook.ItemEvents_10_OpenEventHandler(Globals.ThisApplication.m_lastTaskFired_Open);
+                            m_lastTaskFired.PropertyChange += new Outlook.ItemEvents_10_PropertyChangeEventHandler(Globals.ThisApplication.m_lastTaskFired_PropertyChange);
+                        }
                     }
                 }
             }
@@ -159,6 +173,54 @@ namespace ReminderForwarding
             {
                 appItem = null;
                 taskItem = null;
+            }
+        }
+
+        /// <summary>
+        /// Prepares everything the handlers rely on before any event can arrive: the pending-alert
+        /// tables, the timer, the licence state and the toolbar button. It then listens to
+        /// Outlook's reminders and new mail, and runs the first-use flow in InitializeUserSettings,
+        /// which starts the timer.
+        /// </summary>
+        private void ThisApplication_Startup(object sender, System.EventArgs e)
+        {
+            try
+            {
+                m_alertedAppointmentList = new Hashtable();
+                m_alertedAppointmentByTime = new Hashtable();
+                m_delimiter = m_separator.ToCharArray();
+
+                timer1 = new System.Windows.Forms.Timer();
+                timer1.Tick += new EventHandler(timer1_Tick);
+
+                GetAppMode();
+
+                // The caption is the name ThisApplication_Shutdown looks the button up by.
+                CommandBar standardBar = this.Application.ActiveExplorer().CommandBars["Standard"];
+                btnGetEMailStats = (CommandBarButton)standardBar.Controls.Add(MsoControlType.msoControlButton, missing, missing, missing, true);
+                btnGetEMailStats.Caption = "ReminderForwarding";
+                btnGetEMailStats.Click += new _CommandBarButtonEvents_ClickEventHandler(btnGetEMailStats_Click);
+
+                this.Application.Reminder += new Outlook.ApplicationEvents_11_ReminderEventHandler(Application_Reminder);
+                this.Application.NewMailEx += new Outlook.ApplicationEvents_11_NewMailExEventHandler(m_applicationObject_NewMailEx);
+
+                m_reminders = this.Application.Reminders;
+                m_reminders.Snooze += new Outlook.ReminderCollectionEvents_SnoozeEventHandler(m_reminders_Snooze);
+                m_reminders.ReminderChange += new Outlook.ReminderCollectionEvents_ReminderChangeEventHandler(m_reminders_ReminderChange);
+                m_reminders.ReminderRemove += new Outlook.ReminderCollectionEvents_ReminderRemoveEventHandler(m_reminders_ReminderRemove);
+
+                m_remindersClass = (Outlook.RemindersClass)m_reminders;
+                m_remindersClass.ReminderRemove += new Outlook.ReminderCollectionEvents_ReminderRemoveEventHandler(m_remindersClass_ReminderRemove);
+
+                InitializeUserSettings();
+            }
+            catch (Exception ex)
+            {
+                string message = "An error has occurred in OnStartupComplete: " + ex.ToString();
+                MessageBox.Show(message, m_appName);
+
+                if (m_debug)
+                    TraceWrite(message);
             }
         }
 
@@ -190,19 +252,19 @@ namespace ReminderForwarding
                     }
                 }
 
-                if (m_reminders != null)
+                if (m_reminders != null && Marshal.IsComObject(m_reminders))
                     Marshal.ReleaseComObject(m_reminders);
                 m_reminders = null;
 
-                if (m_remindersClass != null)
+                if (m_remindersClass != null && Marshal.IsComObject(m_remindersClass))
                     Marshal.ReleaseComObject(m_remindersClass);
                 m_remindersClass = null;
 
-                if (m_lastAppointmentFired != null)
+                if (m_lastAppointmentFired != null && Marshal.IsComObject(m_lastAppointmentFired))
                     Marshal.ReleaseComObject(m_lastAppointmentFired);
                 m_lastAppointmentFired = null;
 
-                if (m_lastTaskFired != null)
+                if (m_lastTaskFired != null && Marshal.IsComObject(m_lastTaskFired))
                     Marshal.ReleaseComObject(m_lastTaskFired);
                 m_lastTaskFired = null;
 
