@@ -5,7 +5,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -22,7 +21,7 @@ namespace ReminderForwarding.Tests
     public sealed class StandInOutlook : IDisposable
     {
         private static Control s_ui;
-        public readonly Host Host = new Host();
+        public Host Host { get; private set; }
         private readonly List<MailItem> m_sent = new List<MailItem>();
         private readonly ManualResetEvent m_loaded = new ManualResetEvent(false);
 
@@ -56,7 +55,25 @@ namespace ReminderForwarding.Tests
                 Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\TS4", false);
                 Store(settings);
             });
+            NewHost();
+        }
+
+        private void NewHost()
+        {
+            Host = new Host();
             Host.Outlook.ItemSend += (object item, ref bool cancel) => m_sent.Add((MailItem)item);
+        }
+
+        /// <summary>
+        /// Quits the add-in and starts loading it again into a new Outlook, with the settings
+        /// stored by then.
+        /// </summary>
+        public void Restart()
+        {
+            Run("quit");
+            m_loaded.Reset();
+            NewHost();
+            Load();
         }
 
         public static void Store(params string[] settings)
@@ -152,6 +169,13 @@ namespace ReminderForwarding.Tests
         public static bool IsOpen(string name)
         {
             return Ui(() => System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f.Name == name && f.Visible));
+        }
+
+        public static void WaitUntilClosed(string name)
+        {
+            for (int i = 0; i < 100 && IsOpen(name); i++)
+                Thread.Sleep(100);
+            Assert.False(IsOpen(name), name + " stayed open");
         }
 
         public static T Find<T>(Form form, string name) where T : Control
