@@ -192,17 +192,21 @@ namespace ReminderForwarding
         private void cmdActivate_Click(object sender, System.EventArgs e)
         {
             Esell esell = new Esell();
-            if (esell.Activate(txtSerialNumber.Text.Trim()) == 0)
-            {
-                SettingsUtil.SetAppModeKey("AM", "F");
-                Unlocked();
-            }
+            Activated(esell.Activate(txtSerialNumber.Text.Trim()));
         }
 
         private void cmdManuallyActivate_Click(object sender, System.EventArgs e)
         {
             Esell esell = new Esell();
-            if (esell.ManuallyActivate(txtSerialNumber.Text.Trim()) == 0)
+            Activated(esell.ManuallyActivate(txtSerialNumber.Text.Trim()));
+        }
+
+        /// <summary>
+        /// Esell leaves recording an activation to its caller; only 0 counts.
+        /// </summary>
+        private void Activated(int esellReturn)
+        {
+            if (esellReturn == 0)
             {
                 SettingsUtil.SetAppModeKey("AM", "F");
                 Unlocked();

@@ -9,7 +9,8 @@ namespace ReminderForwarding.Tests
     {
         private static string TrialState()
         {
-            return Ui(() => Find<Label>(Dialog("UserLicenseInfo"), "lblTrialState").Text);
+            Form licence = Dialog("UserLicenseInfo");
+            return Ui(() => Find<Label>(licence, "lblTrialState").Text);
         }
 
         [Fact]

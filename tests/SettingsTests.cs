@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using static ReminderForwarding.Tests.StandInOutlook;
@@ -18,7 +19,7 @@ namespace ReminderForwarding.Tests
                 outlook.WaitUntilLoaded();
                 Assert.Equal("0", SettingsUtil.getUserPreference("Reminders_enabled"));
 
-                outlook.Post("click ReminderForwarding");
+                WaitHandle clicked = outlook.Post("click ReminderForwarding");
                 Click(Dialog("Welcome"), "button1");
                 Form preferences = Dialog("UserPreferences");
                 Check(preferences, "cbRemindersEnabled", true);
@@ -30,7 +31,7 @@ namespace ReminderForwarding.Tests
                 Click(address, "button1");
                 WaitUntilClosed("ChooseMobileAddress");
                 Click(preferences, "button1");
-                WaitUntilClosed("UserPreferences");
+                Assert.True(clicked.WaitOne(10000));
 
                 string id = outlook.Run("appointment Team meeting|12/18/2026 10:00 AM|12/18/2026 11:00 AM|||no");
                 outlook.Run("reminder " + id);
@@ -43,9 +44,7 @@ namespace ReminderForwarding.Tests
         {
             using (StandInOutlook outlook = new StandInOutlook("UR", "9"))
             {
-                outlook.Start();
-                outlook.Post("click ReminderForwarding");
-                Form preferences = Dialog("UserPreferences");
+                Form preferences = outlook.OpenSettings();
                 Click(preferences, "cmdReminderAddress");
                 Form address = Dialog("ChooseMobileAddress");
 
@@ -80,9 +79,7 @@ namespace ReminderForwarding.Tests
         {
             using (StandInOutlook outlook = new StandInOutlook("UR", "9"))
             {
-                outlook.Start();
-                outlook.Post("click ReminderForwarding");
-                Form preferences = Dialog("UserPreferences");
+                Form preferences = outlook.OpenSettings();
                 Click(preferences, "cmdForwardingRules");
                 Form rules = Dialog("CustomForwardingRules");
 

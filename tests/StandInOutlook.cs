@@ -116,6 +116,16 @@ namespace ReminderForwarding.Tests
         }
 
         /// <summary>
+        /// Starts a registered user's add-in and opens its settings from the toolbar button.
+        /// </summary>
+        public Form OpenSettings()
+        {
+            Start();
+            Post("click ReminderForwarding");
+            return Dialog("UserPreferences");
+        }
+
+        /// <summary>
         /// Runs typed commands together on the UI thread; a message box that stops them fails the
         /// test with its text.
         /// </summary>
@@ -129,11 +139,18 @@ namespace ReminderForwarding.Tests
         }
 
         /// <summary>
-        /// Runs a command that may open a modal dialog, without waiting for it.
+        /// Runs a command that may open a modal dialog, without waiting for it; the handle is set
+        /// once the command has finished.
         /// </summary>
-        public void Post(string command)
+        public WaitHandle Post(string command)
         {
-            Post(() => Host.Execute(command));
+            ManualResetEvent done = new ManualResetEvent(false);
+            Post(() =>
+            {
+                Host.Execute(command);
+                done.Set();
+            });
+            return done;
         }
 
         public static void Ui(Action action)
@@ -175,7 +192,7 @@ namespace ReminderForwarding.Tests
         {
             for (int i = 0; i < 100 && IsOpen(name); i++)
                 Thread.Sleep(100);
-            Assert.False(IsOpen(name), name + " stayed open");
+            Assert.False(IsOpen(name), name + " stayed open" + (IsOpen("") ? ": " + CloseMessageBox() : ""));
         }
 
         public static T Find<T>(Form form, string name) where T : Control
