@@ -41,14 +41,9 @@ namespace Microsoft.Office.Interop.Outlook
         public event ApplicationEvents_11_NewMailExEventHandler NewMailEx;
         public event ApplicationEvents_11_ItemSendEventHandler ItemSend;
 
-        private readonly NameSpace m_session;
+        private readonly NameSpace m_session = new NameSpace();
         private readonly Explorer m_explorer = new Explorer();
         private readonly RemindersClass m_reminders = new RemindersClass();
-
-        public Application()
-        {
-            m_session = new NameSpace(this);
-        }
 
         public Reminders Reminders
         {
@@ -105,7 +100,7 @@ namespace Microsoft.Office.Interop.Outlook
 
     public class Explorer
     {
-        public readonly CommandBars CommandBars = new CommandBars("Menu Bar", "Standard");
+        public readonly CommandBars CommandBars = new CommandBars("Standard");
     }
 
     public class NameSpace
@@ -114,7 +109,7 @@ namespace Microsoft.Office.Interop.Outlook
         private readonly Dictionary<string, object> m_items = new Dictionary<string, object>();
         private int m_lastEntryID;
 
-        internal NameSpace(Application application)
+        internal NameSpace()
         {
             foreach (OlDefaultFolders folder in Enum.GetValues(typeof(OlDefaultFolders)))
                 m_folders[folder] = new MAPIFolder(this);
