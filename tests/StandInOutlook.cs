@@ -44,8 +44,8 @@ namespace ReminderForwarding.Tests
         }
 
         /// <summary>
-        /// Settings come in pairs, name then value; names of the licence store ("AM", "DL", "ID")
-        /// go there, the rest are user preferences.
+        /// Settings come in pairs, name then value; the install date "ID" goes to the licence
+        /// store, the rest are user preferences.
         /// </summary>
         public StandInOutlook(params string[] settings)
         {
@@ -80,7 +80,7 @@ namespace ReminderForwarding.Tests
         {
             for (int i = 0; i < settings.Length; i += 2)
             {
-                if (settings[i] == "AM" || settings[i] == "DL" || settings[i] == "ID")
+                if (settings[i] == "ID")
                     SettingsUtil.SetAppModeKey(settings[i], settings[i + 1]);
                 else
                     SettingsUtil.setUserPreference(settings[i], settings[i + 1]);
