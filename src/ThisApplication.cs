@@ -402,6 +402,7 @@ namespace ReminderForwarding
 
             try
             {
+                m_debugPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\debug.txt";
                 RefreshMembers();
 
                 // An unregistered user gets the Welcome dialog; registration is checked again
@@ -457,8 +458,6 @@ namespace ReminderForwarding
                 // due.
                 timer1.Interval = 3000;
                 timer1.Enabled = true;
-
-                m_debugPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\debug.txt";
 
                 if (!m_appMode.Licensed && !licenseIsShowing)
                     ShowLicenseScreen();

@@ -169,12 +169,15 @@ namespace ReminderForwarding.Tests
         }
 
         /// <summary>
-        /// The visible form of that name, once it is shown.
+        /// The visible form of that name, once it is shown; a message box that comes up instead
+        /// fails the test with its text.
         /// </summary>
         public static Form Dialog(string name)
         {
             for (int i = 0; i < 100; i++)
             {
+                if (name != "" && IsOpen(""))
+                    throw new InvalidOperationException("instead of " + name + ": " + CloseMessageBox());
                 Form form = Ui(() => System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Name == name && f.Visible));
                 if (form != null)
                     return form;
