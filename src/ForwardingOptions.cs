@@ -204,13 +204,13 @@ namespace ReminderForwarding
 
 		private string[] DelimitedStringToArray(string delimitedString)
 		{
-			// Empty input needs its own branch: Split on an empty string gives one empty item, and
-			// IndexOf of an empty item returns 0, which would match every string.
+			// Empty items, such as one after a trailing comma, are dropped: IndexOf of an empty item
+			// returns 0, which would match every string.
 			if (delimitedString.Length > 0)
 			{
 				// Split does not trim, so "a, b" yields "a" and " b", and the space stays part of
 				// the second word.
-				return delimitedString.Split(m_delimiter);
+				return delimitedString.Split(m_delimiter, StringSplitOptions.RemoveEmptyEntries);
 			}
 			else
 			{

@@ -1036,6 +1036,7 @@ namespace ReminderForwarding
         /// Outlook passes the new items' EntryIDs in one string, split here on m_delimiter. Each
         /// item is looked up in the default inbox's store and wrapped in a Redemption SafeMailItem,
         /// which reads the sender address and body without Outlook's object-model security prompt.
+        /// Items that are not mail, such as meeting requests and receipts, are skipped.
         /// </summary>
         private void ProcessEmailForwarding(string EntryIDCollection)
         {
@@ -1045,7 +1046,9 @@ namespace ReminderForwarding
 
             foreach (string entryID in parts)
             {
-                Outlook.MailItem mailItem = (Outlook.MailItem)ns.GetItemFromID(entryID, mapiFolder.StoreID);
+                Outlook.MailItem mailItem = ns.GetItemFromID(entryID, mapiFolder.StoreID) as Outlook.MailItem;
+                if (mailItem == null)
+                    continue;
                 SafeMailItemClass safeMail = new SafeMailItemClass();
                 safeMail.Item = mailItem;
 
@@ -1134,11 +1137,12 @@ namespace ReminderForwarding
             {
                 // Parsing a time string gives that time on today's date. The window excludes both
                 // ends: with 8:00 AM to 6:00 PM, mail arriving at exactly 8:00 AM or before is
-                // rejected.
+                // rejected. A start later than the end, as in 10:00 PM to 2:00 AM, runs the window
+                // across midnight.
                 DateTime dt1 = DateTime.Parse(m_forwardingOptions.StartingTimeSpan);
                 DateTime dt2 = DateTime.Parse(m_forwardingOptions.EndingTimeSpan);
 
-                if (DateTime.Now <= dt1 || DateTime.Now >= dt2)
+                if (dt1 <= dt2 ? (DateTime.Now <= dt1 || DateTime.Now >= dt2) : (DateTime.Now <= dt1 && DateTime.Now >= dt2))
                     return false;
             }
 

@@ -12,6 +12,7 @@
  *   snooze <EntryID>, changereminder <EntryID>, dismiss <EntryID>   answer its reminder
  *   open <EntryID>, change <EntryID>|<new subject>                  open or change the item
  *   mail <sender name>|<sender address>|<subject>|<body>            new mail in the inbox (NewMailEx)
+ *   meeting <subject>|<body>      a meeting request in the inbox (NewMailEx)
  *   click <caption>               clicks a button of the Standard toolbar
  *   quit                          unloads the add-in and exits; so does the end of the input
  */
@@ -159,6 +160,12 @@ namespace OutlookStandIn
                     return "";
                 case "mail":
                     return Outlook.Deliver(args[0], args[1], args[2], args[3]).EntryID;
+                case "meeting":
+                    MeetingItem request = new MeetingItem();
+                    request.Subject = args[0];
+                    request.Body = args[1];
+                    Outlook.Deliver(request);
+                    return request.EntryID;
                 case "click":
                     Outlook.ActiveExplorer().CommandBars["Standard"].Controls[args[0]].Execute();
                     return "";

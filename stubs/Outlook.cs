@@ -84,10 +84,19 @@ namespace Microsoft.Office.Interop.Outlook
             mail.SenderEmailAddress = senderEmailAddress;
             mail.Subject = subject;
             mail.Body = body;
-            m_session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Add(mail);
-            if (NewMailEx != null)
-                NewMailEx(mail.EntryID);
+            Deliver(mail);
             return mail;
+        }
+
+        /// <summary>
+        /// Any item that arrives, such as a meeting request: it is stored in the inbox and
+        /// NewMailEx names it.
+        /// </summary>
+        public void Deliver(Item item)
+        {
+            m_session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Add(item);
+            if (NewMailEx != null)
+                NewMailEx(item.EntryID);
         }
 
         internal void Send(MailItem mail)
@@ -314,6 +323,13 @@ namespace Microsoft.Office.Interop.Outlook
     public class TaskItemClass : Item, TaskItem
     {
         public DateTime DueDate { get; set; }
+    }
+
+    /// <summary>
+    /// A meeting request; it arrives in the inbox like mail but is no MailItem.
+    /// </summary>
+    public class MeetingItem : Item
+    {
     }
 
     public class MailItem : Item

@@ -26,7 +26,9 @@ namespace ReminderForwarding.Tests
         {
             using (StandInOutlook outlook = Outlook())
             {
-                outlook.Run("mail Alice Smith|alice@example.com|Lunch plans|Shall we meet at noon?");
+                // A meeting request arrives in the inbox too; it is no mail and is passed over.
+                outlook.Run("meeting Budget review|Please accept",
+                    "mail Alice Smith|alice@example.com|Lunch plans|Shall we meet at noon?");
 
                 MailItem forwarded = outlook.Sent(1).Single();
                 Assert.Equal("fwd@example.com", forwarded.To);
@@ -38,7 +40,8 @@ namespace ReminderForwarding.Tests
         [Fact]
         public void OnlyMailThatPassesEveryRuleIsForwardedAndItsBodyIsCut()
         {
-            using (StandInOutlook outlook = Outlook("EmailForwarding_SubjectWordsFilterEnabled", "1", "EmailForwarding_SubjectWordsFilter", "report,minutes",
+            // The trailing comma leaves an empty item that must not match every subject.
+            using (StandInOutlook outlook = Outlook("EmailForwarding_SubjectWordsFilterEnabled", "1", "EmailForwarding_SubjectWordsFilter", "report,minutes,",
                 "EmailForwarding_SenderAddressNegativeFilterEnabled", "1", "EmailForwarding_EmailAddressFilter", "boss@",
                 "EmailForwarding_BodyWordsNegativeFilteredEnabled", "1", "EmailForwarding_BodyWordsFilter", "unsubscribe",
                 "EmailForwarding_ForwardPartOfBody", "1", "NumberOfBodyCharactersToSend", "10"))
@@ -63,6 +66,9 @@ namespace ReminderForwarding.Tests
                 new[] { now.AddMinutes(-1).ToShortTimeString(), now.AddMinutes(1).ToShortTimeString() },
                 new[] { now.AddMinutes(1).ToShortTimeString(), now.AddMinutes(2).ToShortTimeString() },
                 new[] { now.AddMinutes(-2).ToShortTimeString(), now.AddMinutes(-1).ToShortTimeString() },
+                // Start later than end: the window runs across midnight.
+                new[] { now.AddMinutes(-1).ToShortTimeString(), now.AddMinutes(-2).ToShortTimeString() },
+                new[] { now.AddMinutes(1).ToShortTimeString(), now.AddMinutes(-1).ToShortTimeString() },
             };
             foreach (string[] window in windows)
             {
@@ -70,7 +76,7 @@ namespace ReminderForwarding.Tests
                     "EmailForwarding_StartingTimeSpan", window[0], "EmailForwarding_EndingTimeSpan", window[1]))
                 {
                     outlook.Run("mail Alice Smith|alice@example.com|Lunch plans|noon?");
-                    Assert.Equal(window == windows[0] ? 1 : 0, outlook.Sent(0).Count);
+                    Assert.Equal(window == windows[0] || window == windows[3] ? 1 : 0, outlook.Sent(0).Count);
                 }
             }
         }
