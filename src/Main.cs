@@ -110,7 +110,6 @@ namespace ReminderForwarding
                 oItems = null;
                 oCalendar = null;
                 oNS = null;
-                m_applicationObject = null;
 
                 return messageArray;
             }

@@ -707,10 +707,10 @@ namespace ReminderForwarding
                 m_sendingDailyAppointments = false;
             }
 
-                // At the display time "11:59 PM" the flag resets so the next day's send can fire;
-                // this check runs on every tick, whatever the features.
+                // At 11:59 PM, compared in the machine's own short time format, the flag resets so
+                // the next day's send can fire; this check runs on every tick, whatever the features.
                 string shortTime = DateTime.Now.ToShortTimeString();
-                if (shortTime == "11:59 PM")
+                if (shortTime == DateTime.Today.AddHours(23).AddMinutes(59).ToShortTimeString())
                     m_dailyAppointmentOptions.AppointmentsHaveBeenSentToday = false;
         }
 
