@@ -231,7 +231,7 @@ namespace ReminderForwarding
                     taskDueDate = mailItem.FlagDueBy.ToString();
 
                     //if due date is set to 1/1/4501 then set it to None.
-                    if (taskDueDate == "1/1/4501 12:00:00 AM")
+                    if (mailItem.FlagDueBy == new DateTime(4501, 1, 1))
                     {
                         taskDueDate = "None";
                     }
@@ -293,7 +293,7 @@ namespace ReminderForwarding
                     taskDueDate = taskItem.DueDate.ToString();
                     
                     //if due date is set to 1/1/4501 then set it to None.
-                    if (taskDueDate == "1/1/4501 12:00:00 AM")
+                    if (taskItem.DueDate == new DateTime(4501, 1, 1))
                     {
                         taskDueDate = "None";
                     }

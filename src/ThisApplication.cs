@@ -832,10 +832,10 @@ namespace ReminderForwarding
                         diff = Convert.ToDouble(TS.TotalDays / 365);
                         break;
                     case "q":
-                        diff = Convert.ToDouble(TS.TotalDays / 365 / 4);
+                        diff = Convert.ToDouble(TS.TotalDays / 365 * 4);
                         break;
                     default:
-                        Convert.ToDouble(TS.TotalDays);
+                        diff = Convert.ToDouble(TS.TotalDays);
                         break;
                 }
             }
