@@ -323,7 +323,7 @@ namespace ReminderForwarding
 				// For this one list entry a leading 1 is added, so 5551234567 is saved as
 				// 15551234567; InitializeDisplay strips a leading digit from 11-digit numbers only
 				// for one specific stored suffix.
-				if (cboProvider.Text == "AT&T")
+				if (cboProvider.Text == "AT&T" && number.Length > 0)
 				{
 					number = "1" + number;
 				}
@@ -590,8 +590,9 @@ namespace ReminderForwarding
 			{
 				// Uses the box and combo as they stand, with no validation or saving; the address
 				// is the box's digits followed by the value Provider.GESFPN returns for the combo
-				// text, with no leading 1 added.
-				if (txtPhoneNumber.Text.Trim().Length > 0)
+				// text, with no leading 1 added. A box with no digits, such as the placeholder, gets
+				// the error message instead.
+				if (GetNumbersFromString(txtPhoneNumber.Text.Trim()).Length > 0)
 				{
 					//first get the string in ########### format
 					emailAddress = GetNumbersFromString(txtPhoneNumber.Text.Trim());
