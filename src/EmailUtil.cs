@@ -49,8 +49,11 @@ namespace ReminderForwarding
                     MAPIUtils.Cleanup();
 
                     // Runs after the mail has already gone out, so an exception from here still
-                    // reports an error even though the send succeeded.
-                    button = (Microsoft.Office.Core.CommandBarButton)m_applicationObject.ActiveExplorer().CommandBars.FindControl(1, 7095, Type.Missing, Type.Missing);
+                    // reports an error even though the send succeeded. Outlook running with no
+                    // window open has no explorer, and then this step is skipped.
+                    Outlook.Explorer explorer = m_applicationObject.ActiveExplorer();
+                    if (explorer != null)
+                        button = (Microsoft.Office.Core.CommandBarButton)explorer.CommandBars.FindControl(1, 7095, Type.Missing, Type.Missing);
                     if (button != null)
                     {
                         button.Execute();
