@@ -308,9 +308,9 @@ namespace ReminderForwarding
 
 			string mobileEmailSuffix = "";
 			//get the emailsuffix of the selected provider
-			mobileEmailSuffix = Provider.GESFPN(cboProvider.Text);
+			mobileEmailSuffix = Provider.GetEmailSuffixFromProviderName(cboProvider.Text);
 			// Stored whether or not the mobile box is checked; InitializeDisplay maps it back to a
-			// list item through Provider.GPNFES.
+			// list item through Provider.GetProviderNameFromEmailSuffix.
 			SettingsUtil.setUserPreference(m_Feature + "_" + "mobile_email_suffix", mobileEmailSuffix);
 
 			// Mobile number
@@ -548,7 +548,7 @@ namespace ReminderForwarding
 			// The raw suffix is kept in this variable for the 11-digit check below as well as
 			// being mapped to a list item.
 			provider = SettingsUtil.getUserPreference(m_Feature + "_" + "mobile_email_suffix");
-			cboProvider.SelectedItem = Provider.GPNFES(provider);
+			cboProvider.SelectedItem = Provider.GetProviderNameFromEmailSuffix(provider);
 			
 			//Number
 			string number = "";
@@ -589,15 +589,15 @@ namespace ReminderForwarding
 			try
 			{
 				// Uses the box and combo as they stand, with no validation or saving; the address
-				// is the box's digits followed by the value Provider.GESFPN returns for the combo
-				// text, with no leading 1 added. A box with no digits, such as the placeholder, gets
-				// the error message instead.
+				// is the box's digits followed by the value Provider.GetEmailSuffixFromProviderName
+				// returns for the combo text, with no leading 1 added. A box with no digits, such as
+				// the placeholder, gets the error message instead.
 				if (GetNumbersFromString(txtPhoneNumber.Text.Trim()).Length > 0)
 				{
 					//first get the string in ########### format
 					emailAddress = GetNumbersFromString(txtPhoneNumber.Text.Trim());
 					//Get the email Suffix
-					emailAddress = emailAddress + Provider.GESFPN(cboProvider.Text);
+					emailAddress = emailAddress + Provider.GetEmailSuffixFromProviderName(cboProvider.Text);
 					//Send the mail
 					EmailUtil emailutil = new EmailUtil(m_applicationObject.Application);
 					emailutil.SendMail("Reminder Forwarding Test", "Your test was successful!", emailAddress);

@@ -159,7 +159,7 @@ namespace ReminderForwarding
         {
         }
 
-        public static string GESFPN(string providerName)
+        public static string GetEmailSuffixFromProviderName(string providerName)
         {
             string reminderEmailSuffix;
 
@@ -233,78 +233,78 @@ namespace ReminderForwarding
             return reminderEmailSuffix;
         }
 
-        public static string GPNFES(string providerName)
+        public static string GetProviderNameFromEmailSuffix(string emailSuffix)
         {
-            string reminderProviderList;
+            string providerName;
 
-            switch (providerName)
+            switch (emailSuffix)
             {
                 case "@mmode.com":
-                    reminderProviderList = "AT&T";
+                    providerName = "AT&T";
                     break;
                     
                 case "@message.alltel.net":
-                    reminderProviderList = "AllTel";
+                    providerName = "AllTel";
                     break;
                     
                 case "@archwireless.com":
-                    reminderProviderList = "Arch";
+                    providerName = "Arch";
                     break;
                                         
                 case "@mobile.mycingular.com":
-                    reminderProviderList = "Cingular";
+                    providerName = "Cingular";
                     break;
                     
                 case "@My2Way.com":
-			        reminderProviderList = "MetroCall";
+			        providerName = "MetroCall";
                     break;
                     
                 case "@messaging.nextel.com":
-                    reminderProviderList = "NexTel";
+                    providerName = "NexTel";
                     break;
 
                 case "@qwestmp.com":
-    		        reminderProviderList = "Quest";
+    		        providerName = "Quest";
                     break;
 
                 case "sms@tritonpcs":
-                    reminderProviderList = "SunCom";
+                    providerName = "SunCom";
                     break;
 
                 case "@msg.telus.com":
-                    reminderProviderList = "Telus Mobility";
+                    providerName = "Telus Mobility";
                     break;
 
                 case "@paging.acswireless.com":
-                    reminderProviderList = "SBC";
+                    providerName = "SBC";
                     break;
 
                 case "@messaging.sprintpcs.com":
-                    reminderProviderList = "Sprint";
+                    providerName = "Sprint";
                     break;
 
                 case "@tmomail.net":
-                    reminderProviderList = "TMobile";
+                    providerName = "TMobile";
                     break;
 
                 case "@vtext.com":
-                    reminderProviderList = "Verizon";
+                    providerName = "Verizon";
                     break;
 
                 case "@voicestream.net":
-                    reminderProviderList = "VoiceStream";
+                    providerName = "VoiceStream";
                     break;
 
                 case "@airmessage.net":
-                    reminderProviderList = "WebLinK";
+                    providerName = "WebLinK";
                     break;
 
                 default:
-                    reminderProviderList = "Choose Mobile Provider";
+                    providerName = "Choose Mobile Provider";
                     break;
             }
             
-            return reminderProviderList;
+            return providerName;
         }
     }
 }
