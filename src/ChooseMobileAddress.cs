@@ -533,8 +533,8 @@ namespace ReminderForwarding
 				cboUseEmailAddress.Checked = false;
 			}
 			//Mobile Phone or Device
-			useEmail = SettingsUtil.getUserPreference(m_Feature + "_" + "use_mobile_device");
-			if (useEmail == "1")
+			string useMobileDevice = SettingsUtil.getUserPreference(m_Feature + "_" + "use_mobile_device");
+			if (useMobileDevice == "1")
 			{
 				cboUseMobilePhone.Checked = true;
 			}

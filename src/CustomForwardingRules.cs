@@ -367,7 +367,7 @@ namespace ReminderForwarding
 			this.txtNumberOfCharacters.Size = new System.Drawing.Size(64, 20);
 			this.txtNumberOfCharacters.TabIndex = 62;
 			this.txtNumberOfCharacters.Text = "150";
-			this.txtNumberOfCharacters.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtTimeout_KeyPress);
+			this.txtNumberOfCharacters.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtNumberOfCharacters_KeyPress);
 			// 
 			// label2
 			// 
@@ -775,7 +775,7 @@ namespace ReminderForwarding
 		/// Accepts backspace (char 8) and the digits 0 to 9. Any other typed key is marked handled,
 		/// so it never reaches the box; for example, typing "1a5" leaves "15".
 		/// </summary>
-		private void txtTimeout_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+		private void txtNumberOfCharacters_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
 			if(e.KeyChar == (char)8)
 				return;

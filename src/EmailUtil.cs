@@ -26,7 +26,7 @@ namespace ReminderForwarding
 
         public void SendMail(string subject, string body, string address)
         {
-            Redemption.SafeMailItemClass saveItem = new Redemption.SafeMailItemClass();
+            Redemption.SafeMailItemClass safeItem = new Redemption.SafeMailItemClass();
 
             Redemption.MAPIUtilsClass MAPIUtils = new Redemption.MAPIUtilsClass();
             Microsoft.Office.Core.CommandBarButton button = null;
@@ -42,8 +42,8 @@ namespace ReminderForwarding
                     item.Body = body;
                     item.Save();
 
-                    saveItem.Item = item;
-                    saveItem.Send();
+                    safeItem.Item = item;
+                    safeItem.Send();
 
                     MAPIUtils.DeliverNow(0, 0);
                     MAPIUtils.Cleanup();
@@ -73,9 +73,9 @@ namespace ReminderForwarding
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(MAPIUtils);
                 }
-                if (saveItem != null && System.Runtime.InteropServices.Marshal.IsComObject(saveItem))
+                if (safeItem != null && System.Runtime.InteropServices.Marshal.IsComObject(safeItem))
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(saveItem);
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(safeItem);
                 }
                 if (button != null && System.Runtime.InteropServices.Marshal.IsComObject(button))
                 {

@@ -67,7 +67,7 @@ namespace ReminderForwarding
         private bool m_sendingDailyAppointments;
         private System.Windows.Forms.Timer timer1;
         private System.ComponentModel.IContainer components;
-        private Microsoft.Office.Core.CommandBarButton btnGetEMailStats;
+        private Microsoft.Office.Core.CommandBarButton btnReminderForwarding;
         private char[] m_delimiter;
         private static AppMode m_appMode;
 
@@ -197,12 +197,12 @@ namespace ReminderForwarding
 
                 // The caption is the name ThisApplication_Shutdown looks the button up by.
                 CommandBar standardBar = this.Application.ActiveExplorer().CommandBars["Standard"];
-                btnGetEMailStats = (CommandBarButton)standardBar.Controls.Add(MsoControlType.msoControlButton, missing, missing, missing, true);
-                btnGetEMailStats.Caption = "ReminderForwarding";
-                btnGetEMailStats.Click += new _CommandBarButtonEvents_ClickEventHandler(btnGetEMailStats_Click);
+                btnReminderForwarding = (CommandBarButton)standardBar.Controls.Add(MsoControlType.msoControlButton, missing, missing, missing, true);
+                btnReminderForwarding.Caption = "ReminderForwarding";
+                btnReminderForwarding.Click += new _CommandBarButtonEvents_ClickEventHandler(btnReminderForwarding_Click);
 
                 this.Application.Reminder += new Outlook.ApplicationEvents_11_ReminderEventHandler(Application_Reminder);
-                this.Application.NewMailEx += new Outlook.ApplicationEvents_11_NewMailExEventHandler(m_applicationObject_NewMailEx);
+                this.Application.NewMailEx += new Outlook.ApplicationEvents_11_NewMailExEventHandler(Application_NewMailEx);
 
                 m_reminders = this.Application.Reminders;
                 m_reminders.Snooze += new Outlook.ReminderCollectionEvents_SnoozeEventHandler(m_reminders_Snooze);
@@ -498,7 +498,7 @@ namespace ReminderForwarding
                 Bitmap bitmap = icon.ToBitmap();
 
                 //Assign Bitmap to button.
-                btnGetEMailStats.Picture = AxHost2.GetIPictureDispFromPicture(bitmap);
+                btnReminderForwarding.Picture = AxHost2.GetIPictureDispFromPicture(bitmap);
             }
             catch (System.Exception ex)
             {
@@ -535,7 +535,7 @@ namespace ReminderForwarding
         /// Welcome first, and opens preferences only if "UR" has become "9" by then. In every case
         /// the options are reloaded and reapplied afterwards.
         /// </summary>
-        private void btnGetEMailStats_Click(Microsoft.Office.Core.CommandBarButton Ctrl, ref bool CancelDefault)
+        private void btnReminderForwarding_Click(Microsoft.Office.Core.CommandBarButton Ctrl, ref bool CancelDefault)
         {
             try
             {
@@ -869,18 +869,18 @@ namespace ReminderForwarding
                     TraceWrite("CheckForStaleMessages...");
 
                 System.DateTime dateTime;
-                double ds;
+                double secondsSinceFired;
                 bool alertSent = false;
 
-                ArrayList stalewords = new ArrayList();
+                ArrayList staleEntryIDs = new ArrayList();
 
                 foreach (string entryID in m_alertedAppointmentList.Keys)
                 {
                     dateTime = (System.DateTime)m_alertedAppointmentByTime[entryID];
 
-                    ds = DateDiff("s", DateTime.Now, dateTime);
+                    secondsSinceFired = DateDiff("s", DateTime.Now, dateTime);
 
-                    if (ds > m_timeOut)
+                    if (secondsSinceFired > m_timeOut)
                     {
                         AlertMessage am = null;
 
@@ -891,8 +891,8 @@ namespace ReminderForwarding
                         // Stale keys are gathered and removed after the loop, because removing
                         // from a Hashtable while enumerating its Keys throws
                         // InvalidOperationException.
-                        if (!stalewords.Contains(am.EntryID))
-                            stalewords.Add(am.EntryID);
+                        if (!staleEntryIDs.Contains(am.EntryID))
+                            staleEntryIDs.Add(am.EntryID);
 
                         alertSent = true;
                     }
@@ -900,13 +900,13 @@ namespace ReminderForwarding
 
                 if (alertSent)
                 {
-                    for (int i = 0; i < stalewords.Count; i++)
+                    for (int i = 0; i < staleEntryIDs.Count; i++)
                     {
-                        if (m_alertedAppointmentByTime.ContainsKey(stalewords[i]))
-                            m_alertedAppointmentByTime.Remove(stalewords[i]);
+                        if (m_alertedAppointmentByTime.ContainsKey(staleEntryIDs[i]))
+                            m_alertedAppointmentByTime.Remove(staleEntryIDs[i]);
 
-                        if (m_alertedAppointmentList.ContainsKey(stalewords[i]))
-                            m_alertedAppointmentList.Remove(stalewords[i]);
+                        if (m_alertedAppointmentList.ContainsKey(staleEntryIDs[i]))
+                            m_alertedAppointmentList.Remove(staleEntryIDs[i]);
                     }
 
                     if (m_debug)
@@ -1024,7 +1024,7 @@ namespace ReminderForwarding
         /// New-mail arrivals are forwarded only when forwarding is enabled and the licence has not
         /// expired.
         /// </summary>
-        private void m_applicationObject_NewMailEx(string EntryIDCollection)
+        private void Application_NewMailEx(string EntryIDCollection)
         {
             if (m_forwardingOptions.Enabled && !m_appMode.Expired)
             {
