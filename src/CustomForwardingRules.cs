@@ -772,12 +772,12 @@ namespace ReminderForwarding
 		}
 
 		/// <summary>
-		/// Accepts backspace (char 8) and the digits 0 to 9. Any other typed key is marked handled,
+		/// Accepts backspace and the digits 0 to 9. Any other typed key is marked handled,
 		/// so it never reaches the box; for example, typing "1a5" leaves "15".
 		/// </summary>
 		private void txtNumberOfCharacters_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if(e.KeyChar == (char)8)
+			if(e.KeyChar == (char)Keys.Back)
 				return;
 			
 			switch(e.KeyChar)

@@ -53,7 +53,7 @@ namespace ReminderForwarding
                     // window open has no explorer, and then this step is skipped.
                     Outlook.Explorer explorer = m_applicationObject.ActiveExplorer();
                     if (explorer != null)
-                        button = (Microsoft.Office.Core.CommandBarButton)explorer.CommandBars.FindControl(1, 7095, Type.Missing, Type.Missing);
+                        button = (Microsoft.Office.Core.CommandBarButton)explorer.CommandBars.FindControl(Microsoft.Office.Core.MsoControlType.msoControlButton, 7095, Type.Missing, Type.Missing);
                     if (button != null)
                     {
                         button.Execute();

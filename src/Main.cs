@@ -56,7 +56,7 @@ namespace ReminderForwarding
                 oNS.Logon(Missing.Value, Missing.Value, true, true);
                 oCalendar = oNS.GetDefaultFolder(
                     OlDefaultFolders.olFolderCalendar);
-                oItems = (Items)(oCalendar.Items);
+                oItems = oCalendar.Items;
                 // Sorting on [Start] before setting IncludeRecurrences lets Outlook expand
                 // recurring series into separate occurrences instead of returning one master item.
                 oItems.Sort("[Start]", false);
@@ -73,7 +73,7 @@ namespace ReminderForwarding
                 // day is left out.
                 filter = "[Start] >= '" + minFilter + "' and [End] <= '"
                     + maxFilter + "'";
-                myRestrictedItems = (Items)(oItems.Restrict(filter));               
+                myRestrictedItems = oItems.Restrict(filter);               
                 // Restrict returns a new collection, so the sort and recurrence expansion are set
                 // again on it; GetFirst and GetNext then walk occurrences in start order.
                 myRestrictedItems.Sort("[Start]", false);

@@ -817,25 +817,25 @@ namespace ReminderForwarding
                 switch (howtocompare.ToLower())
                 {
                     case "m":
-                        diff = Convert.ToDouble(TS.TotalMinutes);
+                        diff = TS.TotalMinutes;
                         break;
                     case "s":
-                        diff = Convert.ToDouble(TS.TotalSeconds);
+                        diff = TS.TotalSeconds;
                         break;
                     case "t":
-                        diff = Convert.ToDouble(TS.Ticks);
+                        diff = TS.Ticks;
                         break;
                     case "mm":
-                        diff = Convert.ToDouble(TS.TotalMilliseconds);
+                        diff = TS.TotalMilliseconds;
                         break;
                     case "yyyy":
-                        diff = Convert.ToDouble(TS.TotalDays / 365);
+                        diff = TS.TotalDays / 365;
                         break;
                     case "q":
-                        diff = Convert.ToDouble(TS.TotalDays / 365 * 4);
+                        diff = TS.TotalDays / 365 * 4;
                         break;
                     default:
-                        diff = Convert.ToDouble(TS.TotalDays);
+                        diff = TS.TotalDays;
                         break;
                 }
             }
@@ -1004,8 +1004,6 @@ namespace ReminderForwarding
         /// </summary>
         private int GetExpirationTime()
         {
-            ReminderOptions repo = new ReminderOptions();
-
             int timeOut = 60;
             try
             {

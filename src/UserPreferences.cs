@@ -670,7 +670,7 @@ namespace ReminderForwarding
         /// </summary>
         private void txtTimeout_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar != (char)8 && (e.KeyChar < '0' || e.KeyChar > '9'))
+            if (e.KeyChar != (char)Keys.Back && (e.KeyChar < '0' || e.KeyChar > '9'))
                 e.Handled = true;
         }
     }
